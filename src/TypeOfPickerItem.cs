@@ -1,0 +1,10 @@
+/// <summary>
+/// Values follow declaration order, so reordering changes what stored numbers mean.
+/// </summary>
+public enum TypeOfPickerItem
+{
+    DirtyBonus,
+    SetableBonus,
+    CdDisc,
+    Vhs
+}
