@@ -366,7 +366,7 @@ public class MissionManager : MonoBehaviour
         
 
 
-        // Availability depends on GameManager.currentLevelType, not on the point just chosen;
+        // Availability follows the point just chosen (GameManager.currentLevelType);
         // garage availability depends only on owning packs.
         isCurrenBranchAvailable = currentLevelType == LevelType.Garage ? 
             RG.data.css.availableGaragePacks.Count > 0 : 

@@ -1,0 +1,7 @@
+public static class AchievementTypes
+{
+    public enum AchievementType
+    {
+        PLAY_5_CDS
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The menu's buttons, row by row.
+/// </summary>
+public class ButtonManager : MonoBehaviour
+{
+    [SerializeField] public ButtonController[][] buttons;
+}
