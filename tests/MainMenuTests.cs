@@ -156,6 +156,7 @@ public class MainMenuTests
     {
         var gm = Play.Start(OfflineEvent, Progress);
         gm.musicPlayer.AddCd(BonusType.CdDiscPiano);
+        gm.musicPlayer.EnableCdPicker();
         gm.homeRoomManager.tvVhsManager.currentVhs = VhsType.Pizza;
         gm.homeRoomManager.currentRoomStatusType = (RoomStatusType)1;
         Assert.Equal("Continue", Play.Menu.mainMenuButtonManager.buttons[0][0].text.text);
@@ -168,7 +169,7 @@ public class MainMenuTests
         Assert.False(File.Exists(Path.Combine(Play.dataPath, "save_0.json")));
         Assert.Equal("New game", Play.Menu.mainMenuButtonManager.buttons[0][0].text.text);
         Assert.Empty(gm.musicPlayer.availableCdDisc);
-        Assert.Empty(gm.musicPlayer.itemPickerForCds.items);
+        Assert.Empty(gm.musicPlayer.itemPickerForCds.transform);
         Assert.Equal(VhsType.None, gm.homeRoomManager.tvVhsManager.currentVhs);
         Assert.Equal(RoomStatusType.None, gm.homeRoomManager.currentRoomStatusType);
     }

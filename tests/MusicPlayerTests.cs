@@ -128,14 +128,14 @@ public class MusicPlayerTests
     [InlineData(0, false)]
     public void EndOfTheCdBringsTheAmbienceBackWhenMusicIsOn(float music, bool ambienceBack)
     {
-        var player = HomeRoom(CdDiscPiano, CdDiscJazzhop);
+        var player = HomeRoom(CdDiscPiano);
         player.PlayLevelAmbience(AmbienceHomeRoom);
         player.PlayCd(CdDiscPiano);
         RG.data.settingsMusic = music;
 
         Assert.Equal(ambienceBack, Play.Printed(() => Play.Seconds(121)).Contains("music plays AmbienceHomeRoom"));
         Assert.Equal(!ambienceBack, player.isCdPlayer);
-        player.EnableCdPicker();
-        Assert.Equal(ambienceBack ? 2 : 1, Offered(player).Length);
+        Assert.DoesNotContain("music plays", Play.Printed(() => player.EnableCdPicker()));
+        Assert.Equal(new[] { CdDiscPiano }, Offered(player));
     }
 }
