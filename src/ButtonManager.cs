@@ -5,5 +5,5 @@ using UnityEngine;
 /// </summary>
 public class ButtonManager : MonoBehaviour
 {
-    [SerializeField] public ButtonController[][] buttons;
+    public ButtonController[][] buttons;
 }

@@ -85,8 +85,8 @@ public static class GameStart
         menu.qr = Renderer(roots[0], "Qr", "qr code", false).gameObject;
         menu.videoPlayer = Renderer(roots[0], "VideoPlayer", "event video", false).gameObject;
 
-        gm.homeRoomManager = roots[1].AddComponent<HomeRoomManager>();
-        gm.homeRoomManager.tvVhsManager = roots[1].AddComponent<TvVhsManager>();
+        gm.homeRoomManager = gmGo.AddComponent<HomeRoomManager>();
+        gm.homeRoomManager.tvVhsManager = gmGo.AddComponent<TvVhsManager>();
         var musicPlayer = gm.musicPlayer = gmGo.AddComponent<MusicPlayer>();
         var picker = musicPlayer.itemPickerForCds = Renderer(roots[1], "CdPicker", "cd picker panel", false).gameObject.AddComponent<ItemPicker>();
         picker.transform.position = new(0, -60);
