@@ -22,14 +22,11 @@ namespace UnityEngine
             // References inside the clone that point into the original are pointed into the clone.
             foreach (var component in map.Values.OfType<Component>())
             {
-                for (var type = component.GetType(); type != typeof(Object); type = type.BaseType)
+                foreach (var field in component.GetType().GetFields(Members))
                 {
-                    foreach (var field in type.GetFields(Members | BindingFlags.DeclaredOnly))
+                    if (field.GetValue(component) is Object target && map.TryGetValue(target, out var copy))
                     {
-                        if (field.GetValue(component) is Object target && map.TryGetValue(target, out var copy))
-                        {
-                            field.SetValue(component, copy);
-                        }
+                        field.SetValue(component, copy);
                     }
                 }
             }
