@@ -32,7 +32,7 @@ public class MissionManager : MonoBehaviour
     [SerializeField] public List<Sprite> buttonSprites;
     [SerializeField] public bool isReplay;
 
-    private bool isCurrenBranchAvailable;
+    private bool isCurrentBranchAvailable;
 
     private int selectedMissionPointIndex;
 
@@ -53,7 +53,7 @@ public class MissionManager : MonoBehaviour
 
         if (RG.input.GetButtonDown(RgInputManager.GameButtonType.X))
         {
-            if (isCurrenBranchAvailable)
+            if (isCurrentBranchAvailable)
             {
                 RunSelectedMission();
             }
@@ -66,7 +66,7 @@ public class MissionManager : MonoBehaviour
         var cursorPosition = GameManager.instance.cursor.transform.position;
 
         // The "go" zone counts only when the selected job can be run.
-        if (isCurrenBranchAvailable &&
+        if (isCurrentBranchAvailable &&
             131 < cursorPosition.x && cursorPosition.x < 175 && 
             -94 < cursorPosition.y && cursorPosition.y < -72)
         {
@@ -145,7 +145,7 @@ public class MissionManager : MonoBehaviour
         missionPointControllers?.ForEach(mpc => Destroy(mpc.gameObject));
 
         missionPointControllers = new List<MissionPointController>();
-        isCurrenBranchAvailable = false;
+        isCurrentBranchAvailable = false;
         selectedMissionPointIndex = -1;
         selectedMissionBranchAndIndex = new Vector2Int(-1, -1);
 
@@ -170,7 +170,7 @@ public class MissionManager : MonoBehaviour
 
                     if (RG.gm.allLevelBranchesAreAvailable)
                     {
-                        var brancLetter = branchId switch
+                        var branchLetter = branchId switch
                         {
                             0 => "",
                             1 => "a",
@@ -185,7 +185,7 @@ public class MissionManager : MonoBehaviour
                         // Branch 2 is labelled only as the garage. Other branches show a 1-based
                         // number, a letter suffix and the level name, e.g. branch 1, index 0 gives
                         // "1a <name>".
-                        mpc.debugLevelText.text = branchId != 2 ? (levelIndex + 1).ToString() + brancLetter + " " + RG.Trns("level." + allLevelTypes[branchId][levelIndex].ToString().ToLower() + ".name") : RG.Trns("level.garage");
+                        mpc.debugLevelText.text = branchId != 2 ? (levelIndex + 1).ToString() + branchLetter + " " + RG.Trns("level." + allLevelTypes[branchId][levelIndex].ToString().ToLower() + ".name") : RG.Trns("level.garage");
                     }
 
                     var isLocked = false;
@@ -368,17 +368,17 @@ public class MissionManager : MonoBehaviour
 
         // Availability follows the point just chosen (GameManager.currentLevelType);
         // garage availability depends only on owning packs.
-        isCurrenBranchAvailable = currentLevelType == LevelType.Garage ? 
+        isCurrentBranchAvailable = currentLevelType == LevelType.Garage ? 
             RG.data.css.availableGaragePacks.Count > 0 : 
             isToolAvailable;
         
-        okButton.gameObject.SetActive(isCurrenBranchAvailable);
+        okButton.gameObject.SetActive(isCurrentBranchAvailable);
 
         // Choosing any level other than the branch's newest is a replay, which selects the second
         // OK-button sprite.
         isReplay = RG.data.css.openedLevelIndexes[selectedMissionBranchAndIndex.x] != selectedMissionBranchAndIndex.y;
 
-        if (isCurrenBranchAvailable)
+        if (isCurrentBranchAvailable)
         {
             okButton.sprite = buttonSprites[isReplay ? 1 : 0];
         }

@@ -134,7 +134,7 @@ public class MusicPlayer : MonoBehaviour
             // cannot also pick an item.
             itemPickerForCds.isLocked = true;
             itemPickerForCds.gameObject.SetActive(true);
-            StartCoroutine(enablePiclerForAWhile());
+            StartCoroutine(enablePickerForAWhile());
             
             itemPickerForCds.UpdateLayersAndMovements(true);
             Debug.Log("UpdateLayersAndMovements(true) - cd start");
@@ -146,7 +146,7 @@ public class MusicPlayer : MonoBehaviour
         return false;
     }
     
-    private System.Collections.IEnumerator enablePiclerForAWhile()
+    private System.Collections.IEnumerator enablePickerForAWhile()
     {
         yield return new WaitForSeconds(0.5f);
         itemPickerForCds.isLocked = false;
