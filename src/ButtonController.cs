@@ -26,7 +26,7 @@ public class ButtonController : MonoBehaviour
 
     private void Update()
     {
-        if (GameManager.isTransactionBlock || !RG.input.GetButtonDown(RgInputManager.GameButtonType.Action))
+        if (GameManager.isTransitionBlock || !RG.input.GetButtonDown(RgInputManager.GameButtonType.Action))
         {
             return;
         }

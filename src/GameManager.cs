@@ -30,7 +30,7 @@ public class GameManager : MonoBehaviour
 
     public static GameManager instance;
     public static bool isPopupOpened;
-    public static bool isTransactionBlock;
+    public static bool isTransitionBlock;
     public static SpriteCollections spriteCollections;
     public static HomeRoomManager hrManager;
 
@@ -88,7 +88,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public IEnumerator goToSceneWithTransition(GameScene scene, Color fromColor, Color toColor, Action callback)
     {
-        isTransactionBlock = true;
+        isTransitionBlock = true;
         var cover = screenTransitionController.cover;
         cover.color = fromColor;
         cover.gameObject.SetActive(true);
@@ -99,7 +99,7 @@ public class GameManager : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
 
         cover.gameObject.SetActive(false);
-        isTransactionBlock = false;
+        isTransitionBlock = false;
         callback();
     }
 

@@ -41,7 +41,7 @@ public class MissionManager : MonoBehaviour
     private void Update()
     {
         // While a transition is blocking, the map ignores all input, including Back and X.
-        if (GameManager.isTransactionBlock)
+        if (GameManager.isTransitionBlock)
         {
             return;
         }
@@ -106,7 +106,7 @@ public class MissionManager : MonoBehaviour
             }
         }
 
-        if (RG.input.GetButtonDown(RgInputManager.GameButtonType.Action) && GameManager.isTransactionBlock == false)
+        if (RG.input.GetButtonDown(RgInputManager.GameButtonType.Action) && GameManager.isTransitionBlock == false)
         {
             if (posName == "go")
             {

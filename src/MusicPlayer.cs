@@ -173,13 +173,13 @@ public class MusicPlayer : MonoBehaviour
 
     private void AddCdToPicker(BonusType bonusType)
     {
-        var itemSo = Instantiate(cdForPickerPrefab, new Vector3(100, -300), Quaternion.identity);
+        var itemGo = Instantiate(cdForPickerPrefab, new Vector3(100, -300), Quaternion.identity);
         
-        var bap = itemSo.GetComponent<BonusAsPickerItem>();
+        var bap = itemGo.GetComponent<BonusAsPickerItem>();
         bap.bonusType = bonusType;
         bap.typeOfPickerItem = TypeOfPickerItem.CdDisc;
 
-        itemSo.transform.parent = itemPickerForCds.transform;
+        itemGo.transform.parent = itemPickerForCds.transform;
         bap.layerStep = 4;
         
         itemPickerForCds.AddItem(bap);

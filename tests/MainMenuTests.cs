@@ -98,10 +98,10 @@ public class MainMenuTests
         var gm = Play.Start(save: Progress);
 
         Play.Click(0, 10);
-        Assert.True(GameManager.isTransactionBlock);
+        Assert.True(GameManager.isTransitionBlock);
         Play.Seconds(1.1f);
 
-        Assert.False(GameManager.isTransactionBlock);
+        Assert.False(GameManager.isTransitionBlock);
         Assert.True(Play.Shown(GameManager.GameScene.TheHomeRoomScene));
         Assert.False(Play.Shown(GameManager.GameScene.MainMenuScene));
         Assert.Contains("CHROMATIC_ABERRATION", gm.cameraController.cameraMaterial.shaderKeywords);
