@@ -189,10 +189,9 @@ public class MissionManager : MonoBehaviour
                     }
 
                     var isLocked = false;
-                    var lev = allLevelTypes[branchId][levelIndex];
                     GameManager.instance.levelTypes.levels.ForEach(level =>
                     {
-                        if (level.levelType == lev)
+                        if (level.levelType == allLevelTypes[branchId][levelIndex])
                         {
                             var tool = toolTypesRequired[branchId];
                             var toolAvailable = ToolTypes.IsToolTypeAvailable(tool);
